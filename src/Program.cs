@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.CommandLine;
+using System.CommandLine.Invocation;
+
+namespace TDSVerifier
+{
+    /// <summary>
+    /// Values start at 1, so a zero or default Comparison matches no member.
+    /// </summary>
+    internal enum Comparison
+    {
+        LessThan = 1,
+        LessThanOrEqualTo = 2,
+        EqualTo = 3,
+        GreaterThanOrEqualTo = 4,
+        GreaterThan = 5,
+    }
+
+    /// <summary>
+    /// Byte-backed and starting at 1; a stored 0 matches no named mode.
+    /// </summary>
+    internal enum CompactionMode : byte
+    {
+        StaticCompaction = 1,
+        Vibratory = 2,
+        Oscillation = 3,
+    }
+
+    /// <summary>
+    /// Byte-backed and starting at 1; a stored 0 matches no named fix quality.
+    /// </summary>
+    internal enum GpsQuality : byte
+    {
+        Gps = 1,
+        DifferentialGps = 2,
+        PrecisePositioningSystem = 3,
+        RealTimeKinetic = 4,
+        FloatRealTimeKinetic = 5
+    }
+
+    /// <summary>
+    /// Byte-backed and starting at 1; a stored 0 matches no named direction.
+    /// </summary>
+    internal enum MachineDirection : byte
+    {
+        Forward = 1,
+        Reverse = 2,
+        Stationary = 3,
+    }
+
+    internal enum PositionID
+    {
+        /// <summary>
+        /// Invalid is 0, so a TdsReadInfo starts out in this position until one is set.
+        /// </summary>
+        Invalid,
+        FileHeadersSection,
+        LookupTablesSection,
+        DataHeadersSection,
+        DataSourceSection,
+        LogDataSection,
+        DataBlock,
+    }
+
+    internal enum TdsDataTypeID
+    {
+        /// <summary>
+        /// TdsUndefined is 0, the default for a new TdsReadInfo, and the result for an unrecognised
+        /// type name; it has no name in the lookup table.
+        /// </summary>
+        TdsUndefined,
+        TdsByte,
+        TdsByteArray,
+        TdsInt16,
+        TdsInt16Array,
+        TdsInt32,
+        TdsInt32Array,
+        TdsInt64,
+        TdsInt64Array,
+        TdsSingle,
+        TdsSingleArray,
+        TdsDouble,
+        TdsDoubleArray,
+        TdsString,
+        TdsStringArray,
+        TdsTimestamp,
+        TdsTimestampArray,
+        TdsBoolean,
+        TdsBooleanArray,
+    }
+
+    internal enum UnitID
+    {
+        /// <summary>
+        /// Undefined is 0, the default for a new TdsReadInfo and the result for an unrecognised
+        /// unit name.
+        /// </summary>
+        Undefined,
+        None,
+        InternationalFeet,
+        Meters,
+        Celsius,
+        Fahrenheit,
+        SurveyFeet,
+        Inches,
+        MetersPerSecond,
+        MetersPerMinute,
+        FeetPerMinute,
+        KilometersPerHour,
+        MilesPerHour,
+        Millimeters,
+    }
+
+    internal sealed class TdsReadInfo
+    {
+        public PositionID   PositionID { get; set;}
+        public short        BlockID { get; set;}
+        public UnitID       UnitID { get; set;}
+        public TdsDataTypeID DataTypeID { get; set;}
+        public int          DataByteLength { get; set;}
+        public int          ArrayLength { get; set;}
+        /// <summary>
+        /// Names start empty rather than null, so they can be printed before being set.
+        /// </summary>
+        public string       PositionName { get; set;} = "";
+        public string       BlockName { get; set;} = "";
+        public string       UnitName { get; set;} = "";
+        public string       DataTypeName { get; set;} = "";
+        public TdsReadInfo()
+        {
+        }
+    }
+
+    internal sealed class TdsDataTypes
+    {
+        private Dictionary<TdsDataTypeID, string> ByteArrays { get; }
+        
+        public TdsDataTypes() 
+        {
+            // Each value must stay unique: the lookup returns the first entry whose name matches,
+            // so a duplicate name would make one key unreachable. Add throws on a duplicate key.
+            ByteArrays = new Dictionary<TdsDataTypeID, string>();
+
+            ByteArrays.Add(TdsDataTypeID.TdsBoolean,        "boolean");
+            ByteArrays.Add(TdsDataTypeID.TdsBooleanArray,   "boolean-array");
+            ByteArrays.Add(TdsDataTypeID.TdsByte,           "byte");
+            ByteArrays.Add(TdsDataTypeID.TdsByteArray,      "byte-array");
+            ByteArrays.Add(TdsDataTypeID.TdsDouble,         "double");
+            ByteArrays.Add(TdsDataTypeID.TdsDoubleArray,    "double-array");
+            ByteArrays.Add(TdsDataTypeID.TdsInt16,          "int16");
+            ByteArrays.Add(TdsDataTypeID.TdsInt16Array,     "int16-array");
+            ByteArrays.Add(TdsDataTypeID.TdsInt32,          "int32");
+            ByteArrays.Add(TdsDataTypeID.TdsInt32Array,     "int32-array");
+            ByteArrays.Add(TdsDataTypeID.TdsInt64,          "int64");
+            ByteArrays.Add(TdsDataTypeID.TdsInt64Array,     "int64-array");
+            ByteArrays.Add(TdsDataTypeID.TdsSingle,         "single");
+            ByteArrays.Add(TdsDataTypeID.TdsSingleArray,    "single-array");
+            ByteArrays.Add(TdsDataTypeID.TdsString,         "string");
+            ByteArrays.Add(TdsDataTypeID.TdsStringArray,    "string-array");
+            ByteArrays.Add(TdsDataTypeID.TdsTimestamp,      "timestamp");
+            ByteArrays.Add(TdsDataTypeID.TdsTimestampArray, "timestamp-array");
+        }
+
+        /// <summary>
+        /// Linear scan over all entries, case-insensitive ordinal match; "INT16" and "int16" both
+        /// give TdsInt16. Null or an unknown name gives TdsUndefined, never an exception.
+        /// </summary>
+        internal TdsDataTypeID FromByteArray(string Bytes)
+        {
+            foreach (KeyValuePair<TdsDataTypeID, string> kvp in ByteArrays)
+            {
+                if (string.Equals(kvp.Value, Bytes, StringComparison.OrdinalIgnoreCase))
+                {
+                    return kvp.Key;
+                }
+            }
+            return TdsDataTypeID.TdsUndefined;
+        }
+
+    }
+
+    internal sealed class Units
+    {
+        private Dictionary<UnitID, string> ByteArrays { get; }
+
+        internal Units() 
+        {
+            // Undefined is deliberately left out of the table so that it only comes back as the
+            // not-found result.
+            ByteArrays = new Dictionary<UnitID, string>();
+
+            ByteArrays.Add(UnitID.None,              "none");
+            ByteArrays.Add(UnitID.InternationalFeet, "FT_I");
+            ByteArrays.Add(UnitID.Meters,            "M");
+            ByteArrays.Add(UnitID.Celsius,           "CEL");
+            ByteArrays.Add(UnitID.Fahrenheit,        "DEGF");
+            ByteArrays.Add(UnitID.Inches,            "IN_I");
+            ByteArrays.Add(UnitID.SurveyFeet,        "FT_US");
+            ByteArrays.Add(UnitID.Millimeters,       "MM");
+            ByteArrays.Add(UnitID.MetersPerSecond,   "M/S");
+            ByteArrays.Add(UnitID.MetersPerMinute,   "M/MIN");
+            ByteArrays.Add(UnitID.FeetPerMinute,     "FT_I/MIN");
+            ByteArrays.Add(UnitID.KilometersPerHour, "KM/HR");
+            ByteArrays.Add(UnitID.MilesPerHour,      "MI_I/HR");
+        }
+
+        /// <summary>
+        /// Same lookup as the data type table: case-insensitive ordinal match, so "m" and "M" both
+        /// give Meters. Null or an unknown name gives Undefined; "none" is a real unit and maps to
+        /// None, not Undefined.
+        /// </summary>
+        internal UnitID FromByteArray(string Bytes)
+        {
+            foreach (KeyValuePair<UnitID, string> kvp in ByteArrays)
+            {
+                if (string.Equals(kvp.Value, Bytes, StringComparison.OrdinalIgnoreCase))
+                {
+                    return kvp.Key;
+                }
+            }
+            return UnitID.Undefined;
+        }
+    }
+
+    internal interface ITDSValidator
+    {
+        void Read();
+    }
+}
