@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.CommandLine;
 using System.CommandLine.Invocation;
 
@@ -226,5 +227,33 @@ namespace TDSVerifier
     internal interface ITDSValidator
     {
         void Read();
+    }
+
+    internal static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Argument<FileInfo> FileArgument = new Argument<FileInfo>("file").AcceptExistingOnly();
+            RootCommand Command = new RootCommand("Says whether a TDS file is well formed.") { FileArgument };
+            Command.SetAction(Result =>
+            {
+                FileInfo File = Result.GetValue(FileArgument);
+                try
+                {
+                    using (FileStream Input = File.OpenRead())
+                    {
+                        new TdsValidator(Input, Console.Out).Read();
+                    }
+                }
+                catch (InvalidDataException Error)
+                {
+                    Console.WriteLine($"{File.Name}: invalid: {Error.Message}");
+                    return 1;
+                }
+                Console.WriteLine($"{File.Name}: valid");
+                return 0;
+            });
+            return Command.Parse(args).Invoke();
+        }
     }
 }
