@@ -135,32 +135,32 @@ namespace TDSVerifier
 
     internal sealed class TdsDataTypes
     {
-        private Dictionary<TdsDataTypeID, string> ByteArrays { get; }
+        private Dictionary<TdsDataTypeID, string> Names { get; }
         
         public TdsDataTypes() 
         {
             // Each value must stay unique: the lookup returns the first entry whose name matches,
             // so a duplicate name would make one key unreachable. Add throws on a duplicate key.
-            ByteArrays = new Dictionary<TdsDataTypeID, string>();
+            Names = new Dictionary<TdsDataTypeID, string>();
 
-            ByteArrays.Add(TdsDataTypeID.TdsBoolean,        "boolean");
-            ByteArrays.Add(TdsDataTypeID.TdsBooleanArray,   "boolean-array");
-            ByteArrays.Add(TdsDataTypeID.TdsByte,           "byte");
-            ByteArrays.Add(TdsDataTypeID.TdsByteArray,      "byte-array");
-            ByteArrays.Add(TdsDataTypeID.TdsDouble,         "double");
-            ByteArrays.Add(TdsDataTypeID.TdsDoubleArray,    "double-array");
-            ByteArrays.Add(TdsDataTypeID.TdsInt16,          "int16");
-            ByteArrays.Add(TdsDataTypeID.TdsInt16Array,     "int16-array");
-            ByteArrays.Add(TdsDataTypeID.TdsInt32,          "int32");
-            ByteArrays.Add(TdsDataTypeID.TdsInt32Array,     "int32-array");
-            ByteArrays.Add(TdsDataTypeID.TdsInt64,          "int64");
-            ByteArrays.Add(TdsDataTypeID.TdsInt64Array,     "int64-array");
-            ByteArrays.Add(TdsDataTypeID.TdsSingle,         "single");
-            ByteArrays.Add(TdsDataTypeID.TdsSingleArray,    "single-array");
-            ByteArrays.Add(TdsDataTypeID.TdsString,         "string");
-            ByteArrays.Add(TdsDataTypeID.TdsStringArray,    "string-array");
-            ByteArrays.Add(TdsDataTypeID.TdsTimestamp,      "timestamp");
-            ByteArrays.Add(TdsDataTypeID.TdsTimestampArray, "timestamp-array");
+            Names.Add(TdsDataTypeID.TdsBoolean,        "boolean");
+            Names.Add(TdsDataTypeID.TdsBooleanArray,   "boolean-array");
+            Names.Add(TdsDataTypeID.TdsByte,           "byte");
+            Names.Add(TdsDataTypeID.TdsByteArray,      "byte-array");
+            Names.Add(TdsDataTypeID.TdsDouble,         "double");
+            Names.Add(TdsDataTypeID.TdsDoubleArray,    "double-array");
+            Names.Add(TdsDataTypeID.TdsInt16,          "int16");
+            Names.Add(TdsDataTypeID.TdsInt16Array,     "int16-array");
+            Names.Add(TdsDataTypeID.TdsInt32,          "int32");
+            Names.Add(TdsDataTypeID.TdsInt32Array,     "int32-array");
+            Names.Add(TdsDataTypeID.TdsInt64,          "int64");
+            Names.Add(TdsDataTypeID.TdsInt64Array,     "int64-array");
+            Names.Add(TdsDataTypeID.TdsSingle,         "single");
+            Names.Add(TdsDataTypeID.TdsSingleArray,    "single-array");
+            Names.Add(TdsDataTypeID.TdsString,         "string");
+            Names.Add(TdsDataTypeID.TdsStringArray,    "string-array");
+            Names.Add(TdsDataTypeID.TdsTimestamp,      "timestamp");
+            Names.Add(TdsDataTypeID.TdsTimestampArray, "timestamp-array");
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace TDSVerifier
         /// </summary>
         internal TdsDataTypeID FromByteArray(string Bytes)
         {
-            foreach (KeyValuePair<TdsDataTypeID, string> kvp in ByteArrays)
+            foreach (KeyValuePair<TdsDataTypeID, string> kvp in Names)
             {
                 if (string.Equals(kvp.Value, Bytes, StringComparison.OrdinalIgnoreCase))
                 {
@@ -183,27 +183,27 @@ namespace TDSVerifier
 
     internal sealed class Units
     {
-        private Dictionary<UnitID, string> ByteArrays { get; }
+        private Dictionary<UnitID, string> Names { get; }
 
         internal Units() 
         {
             // Undefined is deliberately left out of the table so that it only comes back as the
             // not-found result.
-            ByteArrays = new Dictionary<UnitID, string>();
+            Names = new Dictionary<UnitID, string>();
 
-            ByteArrays.Add(UnitID.None,              "none");
-            ByteArrays.Add(UnitID.InternationalFeet, "FT_I");
-            ByteArrays.Add(UnitID.Meters,            "M");
-            ByteArrays.Add(UnitID.Celsius,           "CEL");
-            ByteArrays.Add(UnitID.Fahrenheit,        "DEGF");
-            ByteArrays.Add(UnitID.Inches,            "IN_I");
-            ByteArrays.Add(UnitID.SurveyFeet,        "FT_US");
-            ByteArrays.Add(UnitID.Millimeters,       "MM");
-            ByteArrays.Add(UnitID.MetersPerSecond,   "M/S");
-            ByteArrays.Add(UnitID.MetersPerMinute,   "M/MIN");
-            ByteArrays.Add(UnitID.FeetPerMinute,     "FT_I/MIN");
-            ByteArrays.Add(UnitID.KilometersPerHour, "KM/HR");
-            ByteArrays.Add(UnitID.MilesPerHour,      "MI_I/HR");
+            Names.Add(UnitID.None,              "none");
+            Names.Add(UnitID.InternationalFeet, "FT_I");
+            Names.Add(UnitID.Meters,            "M");
+            Names.Add(UnitID.Celsius,           "CEL");
+            Names.Add(UnitID.Fahrenheit,        "DEGF");
+            Names.Add(UnitID.Inches,            "IN_I");
+            Names.Add(UnitID.SurveyFeet,        "FT_US");
+            Names.Add(UnitID.Millimeters,       "MM");
+            Names.Add(UnitID.MetersPerSecond,   "M/S");
+            Names.Add(UnitID.MetersPerMinute,   "M/MIN");
+            Names.Add(UnitID.FeetPerMinute,     "FT_I/MIN");
+            Names.Add(UnitID.KilometersPerHour, "KM/HR");
+            Names.Add(UnitID.MilesPerHour,      "MI_I/HR");
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace TDSVerifier
         /// </summary>
         internal UnitID FromByteArray(string Bytes)
         {
-            foreach (KeyValuePair<UnitID, string> kvp in ByteArrays)
+            foreach (KeyValuePair<UnitID, string> kvp in Names)
             {
                 if (string.Equals(kvp.Value, Bytes, StringComparison.OrdinalIgnoreCase))
                 {

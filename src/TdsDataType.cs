@@ -11,7 +11,7 @@ namespace TDSVerifier
   internal sealed class TdsDataType
   {
     static private TdsDataType Instance { get; set; }
-    static Dictionary<TdsDataTypeID, string> ByteArrays { get; set; }
+    static Dictionary<TdsDataTypeID, string> Names { get; set; }
     static ASCIIEncoding loEncoder { get; set; }
 
     /// <summary>
@@ -20,27 +20,27 @@ namespace TDSVerifier
     public TdsDataType()
     {
       loEncoder = new ASCIIEncoding();
-      ByteArrays = new Dictionary<TdsDataTypeID, string>();
+      Names = new Dictionary<TdsDataTypeID, string>();
       // Names must stay unique ignoring case, because lookup returns the first match and a
       // duplicate would hide the later entry.
-      ByteArrays.Add(TdsDataTypeID.TdsBoolean, "boolean");
-      ByteArrays.Add(TdsDataTypeID.TdsBooleanArray, "boolean-array");
-      ByteArrays.Add(TdsDataTypeID.TdsByte, "byte");
-      ByteArrays.Add(TdsDataTypeID.TdsByteArray, "byte-array");
-      ByteArrays.Add(TdsDataTypeID.TdsDouble, "double");
-      ByteArrays.Add(TdsDataTypeID.TdsDoubleArray, "double-array");
-      ByteArrays.Add(TdsDataTypeID.TdsInt16, "int16");
-      ByteArrays.Add(TdsDataTypeID.TdsInt16Array, "int16-array");
-      ByteArrays.Add(TdsDataTypeID.TdsInt32, "int32");
-      ByteArrays.Add(TdsDataTypeID.TdsInt32Array, "int32-array");
-      ByteArrays.Add(TdsDataTypeID.TdsInt64, "int64");
-      ByteArrays.Add(TdsDataTypeID.TdsInt64Array, "int64-array");
-      ByteArrays.Add(TdsDataTypeID.TdsSingle, "single");
-      ByteArrays.Add(TdsDataTypeID.TdsSingleArray, "single-array");
-      ByteArrays.Add(TdsDataTypeID.TdsString, "string");
-      ByteArrays.Add(TdsDataTypeID.TdsStringArray, "string-array");
-      ByteArrays.Add(TdsDataTypeID.TdsTimestamp, "timestamp");
-      ByteArrays.Add(TdsDataTypeID.TdsTimestampArray, "timestamp-array");
+      Names.Add(TdsDataTypeID.TdsBoolean, "boolean");
+      Names.Add(TdsDataTypeID.TdsBooleanArray, "boolean-array");
+      Names.Add(TdsDataTypeID.TdsByte, "byte");
+      Names.Add(TdsDataTypeID.TdsByteArray, "byte-array");
+      Names.Add(TdsDataTypeID.TdsDouble, "double");
+      Names.Add(TdsDataTypeID.TdsDoubleArray, "double-array");
+      Names.Add(TdsDataTypeID.TdsInt16, "int16");
+      Names.Add(TdsDataTypeID.TdsInt16Array, "int16-array");
+      Names.Add(TdsDataTypeID.TdsInt32, "int32");
+      Names.Add(TdsDataTypeID.TdsInt32Array, "int32-array");
+      Names.Add(TdsDataTypeID.TdsInt64, "int64");
+      Names.Add(TdsDataTypeID.TdsInt64Array, "int64-array");
+      Names.Add(TdsDataTypeID.TdsSingle, "single");
+      Names.Add(TdsDataTypeID.TdsSingleArray, "single-array");
+      Names.Add(TdsDataTypeID.TdsString, "string");
+      Names.Add(TdsDataTypeID.TdsStringArray, "string-array");
+      Names.Add(TdsDataTypeID.TdsTimestamp, "timestamp");
+      Names.Add(TdsDataTypeID.TdsTimestampArray, "timestamp-array");
     }
 
     static private void CheckInstance()
@@ -58,7 +58,7 @@ namespace TDSVerifier
     {
       // Builds the table on first call, so lookups work without any setup by the caller.
       CheckInstance();
-      foreach (KeyValuePair<TdsDataTypeID, string> IDArray in ByteArrays)
+      foreach (KeyValuePair<TdsDataTypeID, string> IDArray in Names)
       {
         // Comparison ignores case, so "Int32" and "INT32" both map to TdsInt32. A null name
         // matches nothing.

@@ -10,25 +10,25 @@ namespace TDSVerifier
   internal sealed class Unit
   {
     static private Unit Instance { get; set; }
-    static Dictionary<UnitID, string> ByteArrays { get; set; }
+    static Dictionary<UnitID, string> Names { get; set; }
     static ASCIIEncoding loEncoder { get; set; }
     private Unit()
     {
       loEncoder = new ASCIIEncoding();
-      Unit.ByteArrays = new Dictionary<UnitID, string>();
-      ByteArrays.Add(UnitID.None, "none");
-      ByteArrays.Add(UnitID.InternationalFeet, "FT_I");
-      ByteArrays.Add(UnitID.Meters, "M");
-      ByteArrays.Add(UnitID.Celsius, "CEL");
-      ByteArrays.Add(UnitID.Fahrenheit, "DEGF");
-      ByteArrays.Add(UnitID.Inches, "IN_I");
-      ByteArrays.Add(UnitID.SurveyFeet, "FT_US");
-      ByteArrays.Add(UnitID.Millimeters, "MM");
-      ByteArrays.Add(UnitID.MetersPerSecond, "M/S");
-      ByteArrays.Add(UnitID.MetersPerMinute, "M/MIN");
-      ByteArrays.Add(UnitID.FeetPerMinute, "FT_I/MIN");
-      ByteArrays.Add(UnitID.KilometersPerHour, "KM/HR");
-      ByteArrays.Add(UnitID.MilesPerHour, "MI_I/HR");
+      Unit.Names = new Dictionary<UnitID, string>();
+      Names.Add(UnitID.None, "none");
+      Names.Add(UnitID.InternationalFeet, "FT_I");
+      Names.Add(UnitID.Meters, "M");
+      Names.Add(UnitID.Celsius, "CEL");
+      Names.Add(UnitID.Fahrenheit, "DEGF");
+      Names.Add(UnitID.Inches, "IN_I");
+      Names.Add(UnitID.SurveyFeet, "FT_US");
+      Names.Add(UnitID.Millimeters, "MM");
+      Names.Add(UnitID.MetersPerSecond, "M/S");
+      Names.Add(UnitID.MetersPerMinute, "M/MIN");
+      Names.Add(UnitID.FeetPerMinute, "FT_I/MIN");
+      Names.Add(UnitID.KilometersPerHour, "KM/HR");
+      Names.Add(UnitID.MilesPerHour, "MI_I/HR");
     }
 
     static private void CheckInstance()
@@ -45,7 +45,7 @@ namespace TDSVerifier
     internal static UnitID FromByteArray(string Bytes)
     {
       CheckInstance();
-      foreach (KeyValuePair<UnitID, string> IDArray in ByteArrays)
+      foreach (KeyValuePair<UnitID, string> IDArray in Names)
       {
         if (string.Equals(IDArray.Value, Bytes, System.StringComparison.OrdinalIgnoreCase))
           return IDArray.Key;
