@@ -167,11 +167,11 @@ namespace TDSVerifier
         /// Linear scan over all entries, case-insensitive ordinal match; "INT16" and "int16" both
         /// give TdsInt16. Null or an unknown name gives TdsUndefined, never an exception.
         /// </summary>
-        internal TdsDataTypeID FromByteArray(string Bytes)
+        internal TdsDataTypeID FromName(string Name)
         {
             foreach (KeyValuePair<TdsDataTypeID, string> kvp in Names)
             {
-                if (string.Equals(kvp.Value, Bytes, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(kvp.Value, Name, StringComparison.OrdinalIgnoreCase))
                 {
                     return kvp.Key;
                 }
@@ -211,11 +211,11 @@ namespace TDSVerifier
         /// give Meters. Null or an unknown name gives Undefined; "none" is a real unit and maps to
         /// None, not Undefined.
         /// </summary>
-        internal UnitID FromByteArray(string Bytes)
+        internal UnitID FromName(string Name)
         {
             foreach (KeyValuePair<UnitID, string> kvp in Names)
             {
-                if (string.Equals(kvp.Value, Bytes, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(kvp.Value, Name, StringComparison.OrdinalIgnoreCase))
                 {
                     return kvp.Key;
                 }

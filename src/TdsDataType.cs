@@ -53,8 +53,8 @@ namespace TDSVerifier
 
     //Gets TdsDataTypeID from its ASCII representation.
 
-    internal static TdsDataTypeID FromByteArray(
-        string Bytes)
+    internal static TdsDataTypeID FromName(
+        string Name)
     {
       // Builds the table on first call, so lookups work without any setup by the caller.
       CheckInstance();
@@ -62,7 +62,7 @@ namespace TDSVerifier
       {
         // Comparison ignores case, so "Int32" and "INT32" both map to TdsInt32. A null name
         // matches nothing.
-        if (string.Equals(IDArray.Value, Bytes, System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(IDArray.Value, Name, System.StringComparison.OrdinalIgnoreCase))
           return IDArray.Key;
       }
       // Unknown, empty or null names give TdsUndefined instead of throwing.

@@ -64,13 +64,13 @@ namespace TDSVerifier
             Info.BlockID = Reader.ReadInt16();
             Info.BlockName = Reader.ReadString();
             Info.UnitName = Reader.ReadString();
-            Info.UnitID = Unit.FromByteArray(Info.UnitName);
+            Info.UnitID = Unit.FromName(Info.UnitName);
             if (Info.UnitID == UnitID.Undefined)
             {
                 throw Fault($"unknown unit \"{Info.UnitName}\"");
             }
             Info.DataTypeName = Reader.ReadString();
-            Info.DataTypeID = TdsDataType.FromByteArray(Info.DataTypeName);
+            Info.DataTypeID = TdsDataType.FromName(Info.DataTypeName);
             if (Info.DataTypeID == TdsDataTypeID.TdsUndefined)
             {
                 throw Fault($"unknown data type \"{Info.DataTypeName}\"");

@@ -42,12 +42,12 @@ namespace TDSVerifier
     /// <summary>
     /// Unknown, empty or null names give Undefined. "m/s" and "M/S" both give MetersPerSecond.
     /// </summary>
-    internal static UnitID FromByteArray(string Bytes)
+    internal static UnitID FromName(string Name)
     {
       CheckInstance();
       foreach (KeyValuePair<UnitID, string> IDArray in Names)
       {
-        if (string.Equals(IDArray.Value, Bytes, System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(IDArray.Value, Name, System.StringComparison.OrdinalIgnoreCase))
           return IDArray.Key;
       }
       return UnitID.Undefined;
