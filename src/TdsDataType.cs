@@ -58,12 +58,12 @@ namespace TDSVerifier
     {
       // Builds the table on first call, so lookups work without any setup by the caller.
       CheckInstance();
-      foreach (KeyValuePair<TdsDataTypeID, string> IDArray in Names)
+      foreach (KeyValuePair<TdsDataTypeID, string> Entry in Names)
       {
         // Comparison ignores case, so "Int32" and "INT32" both map to TdsInt32. A null name
         // matches nothing.
-        if (string.Equals(IDArray.Value, Name, System.StringComparison.OrdinalIgnoreCase))
-          return IDArray.Key;
+        if (string.Equals(Entry.Value, Name, System.StringComparison.OrdinalIgnoreCase))
+          return Entry.Key;
       }
       // Unknown, empty or null names give TdsUndefined instead of throwing.
       return TdsDataTypeID.TdsUndefined;

@@ -45,10 +45,10 @@ namespace TDSVerifier
     internal static UnitID FromName(string Name)
     {
       CheckInstance();
-      foreach (KeyValuePair<UnitID, string> IDArray in Names)
+      foreach (KeyValuePair<UnitID, string> Entry in Names)
       {
-        if (string.Equals(IDArray.Value, Name, System.StringComparison.OrdinalIgnoreCase))
-          return IDArray.Key;
+        if (string.Equals(Entry.Value, Name, System.StringComparison.OrdinalIgnoreCase))
+          return Entry.Key;
       }
       return UnitID.Undefined;
     }
